@@ -5,10 +5,10 @@ public class LevelCompleteController : MonoBehaviour {
 	public UISprite[] starsSprite;
 
 	int starsGet=0;
-	void Start () {
+	void OnEnable () {
 		Debug.Log ("Time : "+Constants.LEVEL_TOTAL_TIME);
-		// Levels below 10 use a 30 second limit and levels above 10 use a 120 second limit.
-		if( Constants.CURRENT_LEVEL < 10)
+		// Levels up to 10 use a 30 second limit and levels above 10 use a 120 second limit.
+		if( Constants.CURRENT_LEVEL <= 10)
 			{if(Constants.LEVEL_TOTAL_TIME < 30.0f ){
 			starsGet = 3;
 			}else if(Constants.LEVEL_TOTAL_TIME> 30.0f){

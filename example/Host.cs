@@ -219,8 +219,9 @@ public static class Host {
 		Part<MovingWall> ("Wall", level).transform.position = new Vector3 (15, 19, 0);
 		Make ("Floor", level, "Floor").AddComponent<Collider> ();
 		Part<PendulumNew> ("Pendulum", level).activateR = true;
-		Part<Rotate> ("Rotor", level).Speed = 90;
-		level.GetComponentInChildren<Rotate> ().axis = Rotate.ConstraintAxis.Z;
+		Rotate rotor = Part<Rotate> ("Rotor", level);
+		rotor.axis = Rotate.ConstraintAxis.Z;
+		rotor.Speed = 90;
 
 		FireBallManager chain = Part<FireBallManager> ("FireZone", level);
 		chain.GetComponent<Collider> ().isTrigger = true;

@@ -149,11 +149,8 @@ namespace UnityEngine {
 
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag => gameObject.tag;
 		public bool CompareTag (string value) => gameObject.CompareTag (value);
 		public T GetComponent<T> () where T : class => gameObject.GetComponent<T> ();
-		public T GetComponentInChildren<T> () where T : class => gameObject.GetComponentInChildren<T> ();
-		public T GetComponentInParent<T> () where T : class => gameObject.GetComponentInParent<T> ();
 
 		internal Component Clone () {
 			var clone = (Component)MemberwiseClone ();
@@ -354,7 +351,7 @@ namespace UnityEngine {
 	public static class Input {
 		internal static KeyCode key;
 		public static Touch[] touches { get; internal set; } = new Touch[0];
-		public static bool GetKeyDown (KeyCode value) => value != KeyCode.None && value == key;
+		public static bool GetKeyDown (KeyCode value) => value == key;
 	}
 
 	public static class Application {

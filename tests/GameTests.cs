@@ -86,7 +86,7 @@ public class MenuTests : GameTest {
 		Assert.False (open.lockSprite.activeSelf);
 		Assert.True (locked.lockSprite.activeSelf);
 		Assert.False (locked.GetComponent<UIImageButton> ().enabled);
-		Assert.Equal ("4", locked.GetComponentInChildren<UILabel> ().text);
+		Assert.Equal ("4", locked.gameObject.GetComponentInChildren<UILabel> ().text);
 		Run ("send btn_level4 OnClick");
 		Assert.NotNull (Find ("LevelSelection"));
 		Run ("send btn_level3 OnClick");

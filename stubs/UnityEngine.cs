@@ -56,8 +56,7 @@ namespace UnityEngine {
 		public static void Destroy (Object o) {
 			var gameObject = (GameObject)o;
 			if (gameObject.activeInHierarchy) gameObject.Changed (false);
-			gameObject.transform.parent = null;
-			Engine.roots.Remove (gameObject.transform);
+			(gameObject.transform.parent?.children ?? Engine.roots).Remove (gameObject.transform);
 			gameObject.Kill ();
 		}
 

@@ -18,8 +18,9 @@ public class GameOver : MonoBehaviour {
 				{
 						AdsManager.instance.ShowPlacementAd ();
 						// The level number is raised before the reload so the new scene starts on
-						// the next level.
-						Constants.CURRENT_LEVEL++;
+						// the next level; the last level has none after it.
+						if(Constants.CURRENT_LEVEL < Constants.TOTAL_LEVELS)
+							Constants.CURRENT_LEVEL++;
 						Application.LoadLevel ("GamePlaySceneplane");
 				}
 		}

@@ -27,11 +27,11 @@ public class LevelDrawController : MonoBehaviour {
 					drawArray[drawId].SetActive(false);
 					drawId--;
 					drawArray[drawId].SetActive(true);
-				// The arrow buttons are toggled only when an end is reached.
+				// Each arrow shows while entries lie that way and hides at its end.
+				rightBtn.SetActive(true);
 				if(drawId==0)
 				{
 					leftBtn.SetActive(false);
-					rightBtn.SetActive(true);
 				}
 
 			}
@@ -46,10 +46,10 @@ public class LevelDrawController : MonoBehaviour {
 					drawId++;
 					drawArray[drawId].SetActive(true);
 			
+				leftBtn.SetActive(true);
 				if(drawId==drawArray.Length-1)
 				{
 					rightBtn.SetActive(false);
-					leftBtn.SetActive(true);
 				}
 			}
 

@@ -10,10 +10,11 @@ public class LevelSelfController : MonoBehaviour {
 	{
 		uILabel = gameObject.GetComponentInChildren<UILabel> ();
 			// A level is unlocked when its id is at most the highest saved level. A locked level
-			// keeps its lock sprite and has its button turned off.
+			// keeps its lock sprite and has its button turned off; an unlocked one turns it back on.
 			if(levelId <= PlayerPrefManager.GetMaxLevelNumber())
 			{
 				lockSprite.SetActive(false);
+				gameObject.GetComponent<UIImageButton> ().enabled = true;
 			}
 			else
 			{

@@ -101,7 +101,7 @@ public class MenuManager : MonoBehaviour {
 		}
 		}
 
-	void FixedUpdate()
+	void Update()
 	{
 		// Escape quits from the main menu, goes back from level selection, and pauses during play.
 		// Other states ignore it.

@@ -105,6 +105,12 @@ public class MenuTests : GameTest {
 		Assert.NotNull (Find ("btn_level1"));
 		Assert.Null (Find ("btn_left"));
 		Assert.NotNull (Find ("btn_right"));
+		LevelDrawController pages = Find ("LevelSelection").GetComponent<LevelDrawController> ();
+		pages.drawArray = new[] { pages.drawArray[0], pages.drawArray[1], new GameObject ("Page3") };
+		Run ("send btn_right OnClick");
+		Assert.NotNull (Find ("btn_left"));
+		Run ("send btn_right OnClick", "send btn_left OnClick");
+		Assert.NotNull (Find ("btn_right"));
 	}
 
 	[Fact]
@@ -437,5 +443,9 @@ public class AdAndSoundTests : GameTest {
 		var lines = Said ().ToList ();
 		Assert.InRange (lines.IndexOf ("Show Ad"), 0, lines.IndexOf ("Application.LoadLevel GamePlaySceneplane"));
 		Assert.Equal (2, Constants.CURRENT_LEVEL);
+		Host.Load ();
+		Play (20);
+		Run ("touch 450 120");
+		Assert.Equal (20, Constants.CURRENT_LEVEL);
 	}
 }

@@ -286,10 +286,10 @@ public class PlayTests : GameTest {
 
 	[Fact]
 	public void NextAfterTheLastLevelGoesToLevelSelection () {
-		Play (20);
+		Play (Constants.TOTAL_LEVELS);
 		Run ("trigger Player Exit", "send btn_next OnClick");
 		Assert.NotNull (Find ("LevelSelection"));
-		Assert.Equal (20, Constants.CURRENT_LEVEL);
+		Assert.Equal (Constants.TOTAL_LEVELS, Constants.CURRENT_LEVEL);
 	}
 
 	[Fact]
@@ -444,8 +444,8 @@ public class AdAndSoundTests : GameTest {
 		Assert.InRange (lines.IndexOf ("Show Ad"), 0, lines.IndexOf ("Application.LoadLevel GamePlaySceneplane"));
 		Assert.Equal (2, Constants.CURRENT_LEVEL);
 		Host.Load ();
-		Play (20);
+		Play (Constants.TOTAL_LEVELS);
 		Run ("touch 450 120");
-		Assert.Equal (20, Constants.CURRENT_LEVEL);
+		Assert.Equal (Constants.TOTAL_LEVELS, Constants.CURRENT_LEVEL);
 	}
 }

@@ -18,7 +18,7 @@ public class PlaneController : MonoBehaviour {
 	void OnEnable () {
 		angle = 0;
 		transform.position = startPosition;
-		transform.rotation = Quaternion.Euler (0, 0, 0);
+		transform.rotation = Quaternion.identity;
 		Constants.LEVEL_TOTAL_TIME = 0;
 	}
 
